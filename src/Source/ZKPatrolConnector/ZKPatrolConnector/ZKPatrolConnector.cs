@@ -6,7 +6,6 @@ using System.Data;
 using System.Threading;
 
 using DeviceConnections;
-using PushServer;
 using AccessUtils;
 
 namespace ZKPatrolConnector
@@ -59,6 +58,7 @@ namespace ZKPatrolConnector
         {
             _deviceType = DevicesType.PATROL; //Set the type of the device
             _timeTrackDeviceType = TimeTrackDevicesType.PATROL;
+            _isC3 = isC3;
         }
         /// <summary>
         /// Processes the device's alarms.

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 
 namespace ZKPatrolExample
@@ -13,15 +14,40 @@ namespace ZKPatrolExample
         {
             Trace.Listeners.Add(new ConsoleTraceListener());
             ZKPatrolConnector.ZKPatrolConnector device = new ZKPatrolConnector.ZKPatrolConnector("1", "Patrol", "Main gate", 0, "", 4370, true, 1, "", false,
-                true, true, false, 0, false, false, false, 0, false, 0, 0, 0, false, false, 0, false);
+                true, true, false, 0, false, false, true, 1000, false, 0, 0, 0, false, false, 0, false);
             device.DeviceConnError += (sender, e) => Console.WriteLine("DeviceConnError: " + e.Name + " " + e.Error);
 
             Console.WriteLine("ConnectEthernet: " + device.ConnectEthernet());
             Console.WriteLine("CheckConnection: " + device.CheckConnection());
             Console.WriteLine("CheckConnect: " + device.CheckConnect());
 
+            device.SetUserInfo(5, "Ann", "1234", 0, true, "900", true, "2", "00:00:00", "23:59:59");
+            device.SetUserInfo(6, "Bob", "", 0, true, "", "", "");
+            device.SetEnrollData(5, 6, 0, "TPLDATA", 0);
+            Console.WriteLine("SendInbioInformation: " + device.SendInbioInformation());
+            string result;
+            device.InbioData(1, "user", "Pin=1005\tCardNo=901", "", "", out result); // the second card of user 5
+            PrintUsers("GetAllUserInfo", device.GetAllUserInfo());
+            PrintUsers("GetUserInfo(5)", device.GetUserInfo(5));
+            foreach (DataRow template in device.GetEnrollDataStr(5, 1, 6).Rows)
+            {
+                Console.WriteLine("GetEnrollDataStr(5, 1, 6): pin " + template[0] + ", finger " + template[1] + ", template " + template[2]);
+            }
+            Console.WriteLine("DeleteEnrollData(5): " + device.DeleteEnrollData(5, 10));
+            PrintUsers("GetAllUserInfo", device.GetAllUserInfo());
+
             Console.WriteLine("Disconnect: " + device.Disconnect());
             Console.WriteLine("CheckConnection: " + device.CheckConnection());
+        }
+
+        private static void PrintUsers(string title, DataTable users)
+        {
+            Console.WriteLine(title + ":");
+            foreach (DataRow user in users.Rows)
+            {
+                Console.WriteLine("  pin " + user["EnrollNumber"] + ", card " + user["Card"] + ", password " + user["Password"] + ", group " + user["Group"]
+                    + ", has access " + user["HasAccess"] + ", templates " + ((DataTable)user["Fingers"]).Rows.Count);
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using DeviceConnections;
 using Xunit;
 
@@ -24,10 +26,31 @@ namespace ZKPatrolConnector.Tests
             _device.Disconnect();
         }
 
-        private static ZKPatrolConnector NewConnector(string communicationPassword)
+        private static ZKPatrolConnector NewConnector(string communicationPassword, int numberToAddTwoCards = 0)
         {
             return new ZKPatrolConnector("7", "Patrol", "Gate", 0, "127.0.0.1", 4370, true, 1, communicationPassword, false,
-                true, true, false, 0, false, false, false, 0, false, 0, 0, 0, false, false, 0, false);
+                true, true, false, 0, false, false, numberToAddTwoCards > 0, numberToAddTwoCards, false, 0, 0, 0, false, false, 0, false);
+        }
+
+        private void SendTwoUsers()
+        {
+            Assert.True(_device.SetUserInfo(5, "Ann", "1234", 0, true, "900", true, "2", "00:00:00", "23:59:59"));
+            Assert.True(_device.SetUserInfo(6, "Bob", "", 0, true, "", "", ""));
+            Assert.True(_device.SetEnrollData(5, 6, 0, "TPLDATA", 0));
+            Assert.True(_device.SendInbioInformation());
+        }
+
+        private static void AssertFirstUser(DataRow user)
+        {
+            Assert.Equal("5", user["EnrollNumber"]);
+            Assert.Equal("900", user["Card"]);
+            Assert.Equal(1234, user["Password"]);
+            Assert.Equal("2", user["Group"]);
+            Assert.True((bool)user["HasAccess"]);
+            DataRow finger = Assert.Single(((DataTable)user["Fingers"]).Rows.Cast<DataRow>());
+            Assert.Equal(6, finger["FingerID"]);
+            Assert.Equal("TPLDATA", finger["Template"]);
+            Assert.Equal(7, finger["Size"]);
         }
 
         [Fact]
@@ -70,6 +93,65 @@ namespace ZKPatrolConnector.Tests
                 withPassword.setInbioParameters("ComPwd=");
                 withPassword.Disconnect();
             }
+        }
+
+        [Fact]
+        public void SendsUsersAndTemplatesAndReadsThemBack()
+        {
+            SendTwoUsers();
+
+            DataTable users = _device.GetAllUserInfo();
+            Assert.Equal(2, users.Rows.Count);
+            AssertFirstUser(users.Rows[0]);
+            Assert.Equal("6", users.Rows[1]["EnrollNumber"]);
+            Assert.Equal("", users.Rows[1]["Card"]);
+            Assert.Equal(0, users.Rows[1]["Password"]);
+            Assert.Equal("", users.Rows[1]["Group"]);
+            AssertFirstUser(Assert.Single(_device.GetUserInfo(5).Rows.Cast<DataRow>()));
+            Assert.False((bool)Assert.Single(_device.GetUserInfo(8).Rows.Cast<DataRow>())["HasAccess"]);
+        }
+
+        [Fact]
+        public void ReadsATemplate()
+        {
+            SendTwoUsers();
+
+            DataRow template = Assert.Single(_device.GetEnrollDataStr(5, 1, 6).Rows.Cast<DataRow>());
+            Assert.Equal("5", template["EnrollNumber"]);
+            Assert.Equal("6", template["FingerID"]);
+            Assert.Equal("TPLDATA", template["Template"]);
+        }
+
+        [Fact]
+        public void LeavesOutAndDeletesTheSecondCard()
+        {
+            ZKPatrolConnector twoCards = NewConnector("", 1000);
+            Assert.True(twoCards.ConnectEthernet());
+            try
+            {
+                SendTwoUsers();
+                string result;
+                Assert.True(twoCards.InbioData(1, "user", "Pin=1005\tCardNo=901", "", "", out result));
+
+                Assert.Equal(new[] { "5", "6" }, twoCards.GetAllUserInfo().Rows.Cast<DataRow>().Select(r => r["EnrollNumber"]));
+                Assert.True(twoCards.DeleteEnrollData(5, 10));
+                Assert.Equal(new[] { "6" }, _device.GetAllUserInfo().Rows.Cast<DataRow>().Select(r => r["EnrollNumber"]));
+            }
+            finally
+            {
+                twoCards.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void DeletesAUserAndItsTemplates()
+        {
+            SendTwoUsers();
+
+            Assert.True(_device.DeleteEnrollData(5, 10));
+
+            Assert.Equal("6", Assert.Single(_device.GetAllUserInfo().Rows.Cast<DataRow>())["EnrollNumber"]);
+            Assert.Empty(_device.GetEnrollDataStr(5, 1, 6).Rows);
         }
     }
 }

@@ -728,7 +728,7 @@ namespace ZKPatrolConnector
                 int buffersize = 1024 * 1024 * 10;
                 byte[] buffer = new byte[buffersize];
                 string tablename = "user";
-                string filename = "PIN\tPrivilege\tPassword\tName\tCard\tGroup\tTimeZones\tPIN2";
+                string filename = "PIN\tPrivilege\tPassword\tName\tCardNo\tGroup\tTimeZones\tPIN2";
                 string filter = "Pin=" + dwEnrollNumber;
                 string options = "";
                 if (GetDeviceData(h, ref buffer[0], buffersize, tablename, filename, filter, options) >= 0)
@@ -749,10 +749,10 @@ namespace ZKPatrolConnector
                             continue;
 
                         dwEnrollNumber = Convert.ToInt32(splitUserInfo[0]);
-                        password = Convert.ToInt32(splitUserInfo[1]);
-                        RFID = splitUserInfo[2];
+                        Int32.TryParse(splitUserInfo[2], out password);
+                        RFID = splitUserInfo[4];
                         hasAccess = true;
-                        group = splitUserInfo[4];
+                        group = splitUserInfo[5];
 
                         byte[] buffer_finger = new byte[buffersize];
                         tablename = "template";
@@ -819,7 +819,7 @@ namespace ZKPatrolConnector
                 int buffersize = 1024 * 1024 * 10;
                 byte[] buffer = new byte[buffersize];
                 string tablename = "user";
-                string filename = "PIN\tPrivilege\tPassword\tName\tCard\tGroup\tTimeZones\tPIN2";
+                string filename = "PIN\tPrivilege\tPassword\tName\tCardNo\tGroup\tTimeZones\tPIN2";
                 string filter = "";
                 string options = "";
 
@@ -846,10 +846,10 @@ namespace ZKPatrolConnector
                             continue;
                       
                         dwEnrollNumber = Convert.ToInt32(splitUserInfo[0]);
-                        password = Convert.ToInt32(splitUserInfo[1]);
-                        RFID = splitUserInfo[2];
+                        Int32.TryParse(splitUserInfo[2], out password);
+                        RFID = splitUserInfo[4];
                         hasAccess = true;
-                        group = splitUserInfo[4];
+                        group = splitUserInfo[5];
 
                         if (base.NeedSentTwoCards == true && base.NumberToAddTwoCards > 0)
                         {
@@ -1220,9 +1220,9 @@ namespace ZKPatrolConnector
                     string[] splitTemplateInfo = templateInfo.Split(',');
                     if (splitTemplateInfo.Length > 7 && !splitTemplateInfo[0].Contains("Size"))
                     {                        
-                        string pin ="";
-                        string fingerId = splitTemplateInfo[5].ToString(); 
-                        string template = "";
+                        string pin = splitTemplateInfo[2];
+                        string fingerId = splitTemplateInfo[3].ToString(); 
+                        string template = splitTemplateInfo[5];
                         fingerdt.Rows.Add(pin, fingerId, template);
                     }
                 }
@@ -1825,7 +1825,26 @@ namespace ZKPatrolConnector
 
         public override bool SendInbioInformation()
         {
-            return true;
+            try
+            {
+                StopRealTimeReads();
+                int ret = SetDeviceData(h, "user", String.Join("\r\n", listUser.ToArray()), "");
+                Thread.Sleep(100);
+                ret += SetDeviceData(h, "template", String.Join("\r\n", listTemplatev10.ToArray()), "");
+                Thread.Sleep(100);
+                listUser.Clear();
+                listTemplatev10.Clear();
+                StartRealTimeReads();
+                return ret >= 0;
+            }
+            catch
+            {
+                StartRealTimeReads();
+                _lastError = LastError.IDERR_SETUSERINFO;
+                _lastErrorString = base.GetStringFromLastError();
+                base.ErrorConnectingDevice(this, new DeviceConnErrorEventArgs(_idDevice, _name, _ip, DateTime.Now, _lastErrorString));
+                return false;
+            }
         }
 
         public override string ScreenShot(string path)

@@ -36,6 +36,27 @@ namespace ZKPatrolExample
             Console.WriteLine("DeleteEnrollData(5): " + device.DeleteEnrollData(5, 10));
             PrintUsers("GetAllUserInfo", device.GetAllUserInfo());
 
+            // Patrol records, their time encoded as the device encodes it (2026-03-04 05:06:07)
+            int time = ((2026 - 2000) * 12 * 31 + 2 * 31 + 3) * 86400 + 5 * 3600 + 6 * 60 + 7;
+            device.InbioData(1, "routelog", "Cardno=900\tPin=5\tVerified=1\tDoorID=1\tEventType=0\tInOutState=0\tTime_second=" + time
+                + "\r\nCardno=901\tPin=1005\tVerified=1\tDoorID=2\tEventType=0\tInOutState=1\tTime_second=" + (time + 60), "", "", out result);
+            foreach (DataRow record in device.GetGeneralLogData(false, DateTime.Now, DateTime.Now).Rows)
+            {
+                Console.WriteLine("GetGeneralLogData: pin " + record["EnrollNumber"] + ", door " + record["DoorID"] + ", in/out " + record["InOutMode"] + ", at " + record["DateTime"]);
+            }
+            Console.WriteLine("GetNewRecords: " + device.GetNewRecords().Rows.Count + " records");
+            Console.WriteLine("ClearLog: " + device.ClearLog(false, DateTime.Now, DateTime.Now) + ", records left " + device.GetGeneralLogData(false, DateTime.Now, DateTime.Now).Rows.Count);
+
+            Console.WriteLine("SetDeviceTime: " + device.SetDeviceTime(0));
+            Console.WriteLine("setInbioParameters(\"ComPwd\"): " + device.setInbioParameters("ComPwd"));
+            Console.WriteLine("UnlockDoor door 1: " + device.UnlockDoor("1", 5, 1, false) + ", door 0: " + device.UnlockDoor("1", 5, 0, false));
+
+            device.InbioData(1, "user", "Pin=9\tCardNo=77", "", "", out result);
+            device.InbioData(0, "user", "Pin\tCardNo", "Pin=9", "", out result);
+            Console.WriteLine("InbioData read: " + result.TrimEnd('\0').Replace("\r\n", " | "));
+            Console.WriteLine("InbioData delete: " + device.InbioData(2, "user", "Pin=9", "", "", out result));
+            Console.WriteLine("ClearAllData: " + device.ClearAllData() + ", users left " + device.GetAllUserInfo().Rows.Count);
+
             Console.WriteLine("Disconnect: " + device.Disconnect());
             Console.WriteLine("CheckConnection: " + device.CheckConnection());
         }

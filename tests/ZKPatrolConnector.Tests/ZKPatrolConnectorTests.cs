@@ -40,6 +40,23 @@ namespace ZKPatrolConnector.Tests
             Assert.True(_device.SendInbioInformation());
         }
 
+        private static int Encode(DateTime date)
+        {
+            return ((date.Year - 2000) * 12 * 31 + (date.Month - 1) * 31 + (date.Day - 1)) * (24 * 60 * 60) + date.Hour * (60 * 60) + date.Minute * 60 + date.Second;
+        }
+
+        private void WriteRecord(int pin, int verified, int door, int eventType, int inOutState, DateTime time)
+        {
+            string result;
+            Assert.True(_device.InbioData(1, "routelog", "Cardno=900\tPin=" + pin + "\tVerified=" + verified + "\tDoorID=" + door + "\tEventType=" + eventType
+                + "\tInOutState=" + inOutState + "\tTime_second=" + Encode(time), "", "", out result));
+        }
+
+        private DataTable ReadLog()
+        {
+            return _device.GetGeneralLogData(false, DateTime.Now, DateTime.Now);
+        }
+
         private static void AssertFirstUser(DataRow user)
         {
             Assert.Equal("5", user["EnrollNumber"]);
@@ -152,6 +169,87 @@ namespace ZKPatrolConnector.Tests
 
             Assert.Equal("6", Assert.Single(_device.GetAllUserInfo().Rows.Cast<DataRow>())["EnrollNumber"]);
             Assert.Empty(_device.GetEnrollDataStr(5, 1, 6).Rows);
+        }
+
+        [Fact]
+        public void ReadsThePatrolRecords()
+        {
+            ZKPatrolConnector twoCards = NewConnector("", 1000);
+            Assert.True(twoCards.ConnectEthernet());
+            try
+            {
+                WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 7));
+                WriteRecord(0, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 8));
+                WriteRecord(1005, 4, 3, 27, 0, new DateTime(2026, 12, 31, 23, 59, 59));
+
+                foreach (DataTable log in new[] { twoCards.GetGeneralLogData(false, DateTime.Now, DateTime.Now), twoCards.GetNewRecords() })
+                {
+                    Assert.Equal(2, log.Rows.Count);
+                    Assert.Equal(new object[] { "5", 1, 1, -1, new DateTime(2026, 3, 4, 5, 6, 7), "2", -1, 0 }, log.Rows[0].ItemArray);
+                    Assert.Equal(new object[] { "5", 4, 0, -1, new DateTime(2026, 12, 31, 23, 59, 59), "3", -1, 27 }, log.Rows[1].ItemArray);
+                }
+            }
+            finally
+            {
+                twoCards.Disconnect();
+            }
+        }
+
+        [Fact]
+        public void ReconnectsToReadTheLog()
+        {
+            WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 7));
+            _device.Disconnect();
+
+            Assert.Single(ReadLog().Rows);
+            Assert.True(_device.CheckConnection());
+        }
+
+        [Fact]
+        public void ClearsTheLogAndAllData()
+        {
+            SendTwoUsers();
+            WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 7));
+            Assert.Single(ReadLog().Rows);
+
+            Assert.True(_device.ClearLog(false, DateTime.Now, DateTime.Now));
+            Assert.Empty(ReadLog().Rows);
+            Assert.Equal(2, _device.GetAllUserInfo().Rows.Count);
+
+            WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 7));
+            Assert.True(_device.ClearAllData());
+            Assert.Empty(ReadLog().Rows);
+            Assert.Empty(_device.GetAllUserInfo().Rows);
+            Assert.Empty(_device.GetEnrollDataStr(5, 1, 6).Rows);
+        }
+
+        [Fact]
+        public void SetsTheClockAndParameters()
+        {
+            Assert.True(_device.SetDeviceTime(0));
+            Assert.False(_device.setInbioParameters("ComPwd"));
+        }
+
+        [Fact]
+        public void OpensADoorOutput()
+        {
+            Assert.True(_device.UnlockDoor("7", 5, 1, false));
+            Assert.False(_device.UnlockDoor("7", 5, 0, false));
+        }
+
+        [Fact]
+        public void ReadsWritesAndDeletesTableRows()
+        {
+            string result;
+            Assert.True(_device.InbioData(1, "user", "Pin=9\tCardNo=77", "", "", out result));
+            Assert.True(_device.InbioData(0, "user", "Pin\tCardNo", "Pin=9", "", out result));
+            Assert.StartsWith("Pin,CardNo\r\n9,77\r\n\0", result);
+
+            Assert.True(_device.InbioData(2, "user", "Pin=9", "", "", out result));
+            Assert.True(_device.InbioData(0, "user", "Pin\tCardNo", "Pin=9", "", out result));
+            Assert.StartsWith("Pin,CardNo\r\n\0", result);
+
+            Assert.False(_device.InbioData(1, "nosuchtable", "Pin=9", "", "", out result));
         }
     }
 }

@@ -1090,7 +1090,7 @@ namespace ZKPatrolConnector
 
                 int buffersize = 1024 * 1024 * 10;
                 byte[] buffer = new byte[buffersize];
-                string tablename = "transaction";
+                string tablename = "routelog";
                 string filename = "Cardno\tPin\tVerified\tDoorID\tEventType\tInOutState\tTime_second";
                 string filter = "";
                 string options = "";

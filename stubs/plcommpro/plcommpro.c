@@ -95,6 +95,14 @@ static int parse_items(Table *t, char *text, char **value)
     return n;
 }
 
+/* The table of a call on h, with its filter parsed in place into condition;
+   NULL when h is not connected, the table is unknown or the filter is wrong. */
+static Table *filtered(void *h, const char *tablename, char *filter, char **condition)
+{
+    Table *t = find_table(tablename);
+    return live(h) && t && parse_items(t, filter, condition) >= 0 ? t : NULL;
+}
+
 static int matches(Table *t, char **record, char **condition)
 {
     for (int f = 0; f < t->nfields; f++)
@@ -216,10 +224,10 @@ int SetDeviceData(void *h, const char *tablename, const char *data, const char *
 
 int DeleteDeviceData(void *h, const char *tablename, const char *data, const char *options)
 {
-    Table *t = find_table(tablename);
     char *copy = dup(data), *condition[MAX_FIELDS];
+    Table *t = filtered(h, tablename, copy, condition);
     int kept = 0;
-    if (!live(h) || !t || parse_items(t, copy, condition) < 0)
+    if (!t)
     {
         free(copy);
         return ERR;
@@ -240,12 +248,10 @@ int DeleteDeviceData(void *h, const char *tablename, const char *data, const cha
 
 int GetDeviceDataCount(void *h, const char *tablename, const char *filter, const char *options)
 {
-    Table *t = find_table(tablename);
     char *copy = dup(filter), *condition[MAX_FIELDS];
-    int n = 0;
-    if (!live(h) || !t || parse_items(t, copy, condition) < 0)
-        n = ERR;
-    for (int r = 0; n >= 0 && r < t->count; r++)
+    Table *t = filtered(h, tablename, copy, condition);
+    int n = t ? 0 : ERR;
+    for (int r = 0; t && r < t->count; r++)
         n += matches(t, t->values + r * t->nfields, condition);
     free(copy);
     return n;
@@ -264,10 +270,10 @@ static int append(char *buffer, int buffersize, int *used, const char *text)
 
 int GetDeviceData(void *h, char *buffer, int buffersize, const char *tablename, const char *filename, const char *filter, const char *options)
 {
-    Table *t = find_table(tablename);
     char *names = dup(filename), *copy = dup(filter), *condition[MAX_FIELDS], *save, *name;
+    Table *t = filtered(h, tablename, copy, condition);
     int asked[64], nasked = 0, n = 0, used = 0, ret = 0;
-    if (!live(h) || !t || parse_items(t, copy, condition) < 0)
+    if (!t)
         ret = ERR;
     else if (names[0] == '\0' || strcmp(names, "*") == 0)
         for (; nasked < t->nfields; nasked++)

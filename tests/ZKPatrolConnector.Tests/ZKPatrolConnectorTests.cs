@@ -169,6 +169,9 @@ namespace ZKPatrolConnector.Tests
 
             Assert.Equal("6", Assert.Single(_device.GetAllUserInfo().Rows.Cast<DataRow>())["EnrollNumber"]);
             Assert.Empty(_device.GetEnrollDataStr(5, 1, 6).Rows);
+
+            _device.Disconnect();
+            Assert.False(_device.DeleteEnrollData(6, 10));
         }
 
         [Fact]
@@ -211,6 +214,12 @@ namespace ZKPatrolConnector.Tests
             SendTwoUsers();
             WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 4, 5, 6, 7));
             Assert.Single(ReadLog().Rows);
+
+            WriteRecord(5, 1, 2, 0, 1, new DateTime(2026, 3, 5, 5, 6, 7));
+            DateTime start = new DateTime(2026, 3, 5), end = new DateTime(2026, 3, 6);
+            Assert.Equal(new DateTime(2026, 3, 5, 5, 6, 7), Assert.Single(_device.GetGeneralLogData(true, start, end).Rows.Cast<DataRow>())["DateTime"]);
+            Assert.True(_device.ClearLog(true, start, end));
+            Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 7), Assert.Single(ReadLog().Rows.Cast<DataRow>())["DateTime"]);
 
             Assert.True(_device.ClearLog(false, DateTime.Now, DateTime.Now));
             Assert.Empty(ReadLog().Rows);

@@ -427,7 +427,22 @@ namespace ZKPatrolConnector
             StopRealTimeReads();
             try
             {
-                if (DeleteDeviceData(h, "routelog", "*", "") >= 0)
+                if (byPeriod)
+                {
+                    long startSeconds = ((startDate.Year - 2000) * 12L * 31 + (startDate.Month - 1) * 31 + (startDate.Day - 1)) * (24 * 60 * 60) +
+                        startDate.Hour * (60 * 60) + startDate.Minute * 60 + startDate.Second;
+                    long endSeconds = ((endDate.Year - 2000) * 12L * 31 + (endDate.Month - 1) * 31 + (endDate.Day - 1)) * (24 * 60 * 60) +
+                        endDate.Hour * (60 * 60) + endDate.Minute * 60 + endDate.Second;
+                    byte[] buffer = new byte[1024 * 1024 * 10];
+                    letReturn = GetDeviceData(h, ref buffer[0], buffer.Length, "routelog", "Time_second", "", "") >= 0;
+                    foreach (string record in System.Text.Encoding.Default.GetString(buffer).Split('\r'))
+                    {
+                        int dwSeconds;
+                        if (Int32.TryParse(record.Trim('\n', '\0'), out dwSeconds) && dwSeconds >= startSeconds && dwSeconds <= endSeconds)
+                            letReturn &= DeleteDeviceData(h, "routelog", "Time_second=" + dwSeconds, "") >= 0;
+                    }
+                }
+                else if (DeleteDeviceData(h, "routelog", "*", "") >= 0)
                 {
                     letReturn = true;
                 }
@@ -503,15 +518,18 @@ namespace ZKPatrolConnector
                 LogMessage("delete from device " + _name + " dwEnrollnumber: " + dwEnrollnumber);
 
                 int ret = 0;
+                bool letReturn = true;
                 LogMessage("delete from " + tablename + " devdatfilter " + filter);
                 ret = DeleteDeviceData(h, tablename, filter, options);
                 LogMessage("result: " + ret);
+                letReturn &= ret >= 0;
                 Thread.Sleep(100);
 
                 tablename = "user";
                 LogMessage("delete from " + tablename + " devdatfilter " + filter);
                 ret = DeleteDeviceData(h, tablename, filter, options);
                 LogMessage("result: " + ret);
+                letReturn &= ret >= 0;
                 Thread.Sleep(100);
 
                 try
@@ -526,6 +544,7 @@ namespace ZKPatrolConnector
                             LogMessage("delete from " + tablename + " devdatfilter " + filter);
                             ret = DeleteDeviceData(h, tablename, filter, options);
                             LogMessage("result: " + ret);
+                            letReturn &= ret >= 0;
                             Thread.Sleep(100);
                         }
                     }
@@ -535,7 +554,7 @@ namespace ZKPatrolConnector
                 }
 
                 StartRealTimeReads();
-                return true;
+                return letReturn;
             }
             catch
             {
@@ -1161,6 +1180,9 @@ namespace ZKPatrolConnector
                             {
                                 tmpTime = tmpTime.AddHours(base.AddHoursInDaylightSavings);
                             }
+
+                            if (byPeriod && (tmpTime < startDate || tmpTime > endDate))
+                                continue;
 
                             if (dwEnrollNumber != 0)
                             {

@@ -415,6 +415,15 @@ namespace ZKPatrolConnector
         }
 
         /// <summary>
+        /// Converts a date to the device's time format, as in its Time_second field.
+        /// </summary>
+        private static long DeviceSeconds(DateTime date)
+        {
+            return ((date.Year - 2000) * 12L * 31 + (date.Month - 1) * 31 + (date.Day - 1)) * (24 * 60 * 60) +
+                date.Hour * (60 * 60) + date.Minute * 60 + date.Second;
+        }
+
+        /// <summary>
         /// Clears all device records.
         /// </summary>
         /// <param name="byPeriod">true to "filter" records by period of time, false to "filter" records using all existing</param>
@@ -429,10 +438,8 @@ namespace ZKPatrolConnector
             {
                 if (byPeriod)
                 {
-                    long startSeconds = ((startDate.Year - 2000) * 12L * 31 + (startDate.Month - 1) * 31 + (startDate.Day - 1)) * (24 * 60 * 60) +
-                        startDate.Hour * (60 * 60) + startDate.Minute * 60 + startDate.Second;
-                    long endSeconds = ((endDate.Year - 2000) * 12L * 31 + (endDate.Month - 1) * 31 + (endDate.Day - 1)) * (24 * 60 * 60) +
-                        endDate.Hour * (60 * 60) + endDate.Minute * 60 + endDate.Second;
+                    long startSeconds = DeviceSeconds(startDate);
+                    long endSeconds = DeviceSeconds(endDate);
                     byte[] buffer = new byte[1024 * 1024 * 10];
                     letReturn = GetDeviceData(h, ref buffer[0], buffer.Length, "routelog", "Time_second", "", "") >= 0;
                     foreach (string record in System.Text.Encoding.Default.GetString(buffer).Split('\r'))

@@ -226,7 +226,6 @@ namespace ZKPatrolConnector
         public override bool ConnectEthernet()
         {
             bool letReturn = false;
-            int error = -1000000;
             try
             {
                 string password = base.CommunicationPassword;
@@ -274,7 +273,6 @@ namespace ZKPatrolConnector
         public override bool CheckConnection()
         {
             bool check = false;
-            int ret = 0;
             int buffersize = 256;
             byte[] buffer = new byte[buffersize];
             try
@@ -762,8 +760,6 @@ namespace ZKPatrolConnector
                     Thread.Sleep(100);
 
                     DataTable fingerdt = AccessUtils.AccessUtils.GenerateFingerTable();
-                    string dwFingerPrint = string.Empty;
-                    int privilege = -1;
                     string getDataFromReader = System.Text.Encoding.Default.GetString(buffer);
                     string[] splitDataFromReader = getDataFromReader.Split('\r');
                     foreach (string userInfo in splitDataFromReader)
@@ -893,9 +889,6 @@ namespace ZKPatrolConnector
                         options = "";
                         if (getFingerPrints)
                         {
-                            string dwFingerPrint = string.Empty;
-                            int privilege = -1;
-
                             if (GetDeviceData(h, ref buffer_finger[0], buffersize, tablename, filename, filter, options) >= 0)
                             {
                                 Thread.Sleep(100);
@@ -1458,7 +1451,6 @@ namespace ZKPatrolConnector
         private bool ConnectEthernetWithoutRelease()
         {
             bool letReturn = false;
-            int error = -1000000;
             try
             {
 

@@ -1141,10 +1141,10 @@ namespace ZKPatrolConnector
                             if (!Int32.TryParse(splitMovementInfo[1], out parsedPin))
                                 continue;
 
-                            if (Convert.ToInt32(splitMovementInfo[1]) == 0)//Continue with the rest
+                            if (parsedPin == 0)//Continue with the rest
                                 continue;
 
-                            int dwEnrollNumber = Convert.ToInt32(splitMovementInfo[1]);
+                            int dwEnrollNumber = parsedPin;
                             int dwVerifyMode = Convert.ToInt32(splitMovementInfo[2]);
                             string doorId = splitMovementInfo[3];
                             int eventType = Convert.ToInt32(splitMovementInfo[4]);
@@ -1243,7 +1243,7 @@ namespace ZKPatrolConnector
                     if (splitTemplateInfo.Length > 7 && !splitTemplateInfo[0].Contains("Size"))
                     {                        
                         string pin = splitTemplateInfo[2];
-                        string fingerId = splitTemplateInfo[3].ToString(); 
+                        string fingerId = splitTemplateInfo[3];
                         string template = splitTemplateInfo[5];
                         fingerdt.Rows.Add(pin, fingerId, template);
                     }

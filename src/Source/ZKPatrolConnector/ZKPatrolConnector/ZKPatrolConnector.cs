@@ -592,8 +592,7 @@ namespace ZKPatrolConnector
                     dateToUse = dateToUse.AddHours(base.ValueAddInSummerTime);
                 }
 
-                int dwSeconds = ((dateToUse.Year - 2000) * 12 * 31 + (dateToUse.Month - 1) * 31 + (dateToUse.Day - 1)) * (24 * 60 * 60) +
-                    dateToUse.Hour * (60 * 60) + dateToUse.Minute * 60 + dateToUse.Second;
+                long dwSeconds = DeviceSeconds(dateToUse);
 
                 string paramsSet = "DateTime=" + dwSeconds;
                 return setInbioParameters(paramsSet);
